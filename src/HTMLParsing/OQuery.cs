@@ -259,7 +259,7 @@ namespace HTMLParsing
                                 break;
                             case @"^\s*\,\s*": // group
                                 ArrayList ANext = new ArrayList();
-                                if (ParsePrivate(Expression, ref ANext))
+                                if (ParsePrivate2(Expression, ref ANext))
                                 {
                                     if (TempList.Count < 1 || ANext.Count < 1) return false; // פקודות חסרות
                                     OQuery OTempList = new OQuery(); // OQuery of TempList
@@ -274,7 +274,7 @@ namespace HTMLParsing
                                 return false; // מחזירים שקר
                             case @"^\s*\+\s*": // next
                                 ArrayList ANext2 = new ArrayList();
-                                if (ParsePrivate(Expression, ref ANext2))
+                                if (ParsePrivate2(Expression, ref ANext2))
                                 {
                                     if (TempList.Count < 1 || ANext2.Count < 1) return false; // פקודות חסרות
                                     OQuery OTempList2 = new OQuery(); // OQuery of TempList
@@ -289,7 +289,7 @@ namespace HTMLParsing
                                 return false; // מחזירים שקר
                             case @"^\s*\-\s*": // prev
                                 ArrayList APrev = new ArrayList();
-                                if (ParsePrivate(Expression, ref APrev))
+                                if (ParsePrivate2(Expression, ref APrev))
                                 {
                                     if (TempList.Count < 1 || APrev.Count < 1) return false; // פקודות חסרות
                                     OQuery OTempList3 = new OQuery(); // OQuery of TempList
@@ -474,7 +474,7 @@ namespace HTMLParsing
                 if (lenEx > 0)
                 {
                     total += Expression.Substring(0, lenEx); // הוספת המחרוזת
-                    if (ParsePrivate(total, ref List))
+                    if (ParsePrivate2(total, ref List))
                     {
                         len = total.Length + 1; // הצלחה
                         break;
@@ -497,7 +497,7 @@ namespace HTMLParsing
         public static bool Valid(string query)
         {
             ArrayList TempList = new ArrayList();
-            return ParsePrivate(query, ref TempList);
+            return ParsePrivate2(query, ref TempList);
         }
         /// <summary>
         /// מתודה הממירה מחרוזת למחלקת פקודות
@@ -507,7 +507,7 @@ namespace HTMLParsing
         {
             OQuery oq = new OQuery(); // יוצרים מחלקת פקודות
             ArrayList TempList = new ArrayList(); // יוצרים מערך פקודות
-            ParsePrivate(query, ref TempList); // מהמרים מתחביר למחלקות
+            ParsePrivate2(query, ref TempList); // מהמרים מתחביר למחלקות
             oq.LoadFrom(TempList); // מעבירים אותו למחלקת הפקודות
             InsertDefaultLevel(oq, Level.All);
             return oq;
@@ -519,7 +519,7 @@ namespace HTMLParsing
         /// <param name="query">מחרוזת</param>
         public void LoadFrom(string query)
         {
-            ParsePrivate(query, ref List);
+            ParsePrivate2(query, ref List);
         }
         /// <summary>
         /// מתודה המוסיפה ערכים למחלקת הפקודות

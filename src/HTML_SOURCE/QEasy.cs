@@ -69,7 +69,7 @@ namespace HTMLParsing
 			for(int i=0;i<html.Count;i++)
 			{
 				HTMLKnot K=html[i];
-				if(K.Type==HKType.Tag)
+				if(K.Type==KnotType.Tag)
 				{
 					Ret.Add(K);
 					Ret.Add(TagsAll(K.Childs));
@@ -84,7 +84,7 @@ namespace HTMLParsing
 			for(int i=0;i<html.Count;i++)
 			{
 				HTMLKnot K=html[i];
-				if(K.Type==HKType.Tag)
+				if(K.Type==KnotType.Tag)
 				{
 					Ret.Add(TagsAll(K.Childs));
 				}
@@ -97,7 +97,7 @@ namespace HTMLParsing
 			HTMLTree Ret=new HTMLTree();
 			for(int i=0;i<html.Count;i++)
 			{
-				if(html[i].Type==HKType.Tag)
+				if(html[i].Type==KnotType.Tag)
 				{
 					Ret.Add(html[i]);
 				}
@@ -110,7 +110,7 @@ namespace HTMLParsing
 			HTMLTree Ret=new HTMLTree();
 			for(int i=0;i<html.Count;i++)
 			{
-				if(html[i].Type==HKType.Tag)
+				if(html[i].Type==KnotType.Tag)
 				{
 					Ret.Add(TagsRoot(html[i].Childs));
 				}
@@ -135,7 +135,7 @@ namespace HTMLParsing
 			for(int i=0;i<html.Count;i++)
 			{
 				HTMLKnot K=html[i];
-				if(K.Type==HKType.Tag)
+				if(K.Type==KnotType.Tag)
 				{
 					if(
 						Regex.IsMatch(K.Text, @"id\s*=\s*"+Value+@"(\s[^>]*>|>)", RegexOptions.IgnoreCase)
@@ -170,7 +170,7 @@ namespace HTMLParsing
 					for(int i=0;i<html.Count;i++)
 					{
 						HTMLKnot K=html[i];
-						if(K.Type==HKType.Tag)
+						if(K.Type==KnotType.Tag)
 						{
 							if(
 								Regex.IsMatch(K.Text, Name+@"\s*=\s*"+Value+@"(\s[^>]*>|>)", RegexOptions.IgnoreCase)
@@ -187,7 +187,7 @@ namespace HTMLParsing
 					for(int i=0;i<html.Count;i++)
 					{
 						HTMLKnot K=html[i];
-						if(K.Type==HKType.Tag)
+						if(K.Type==KnotType.Tag)
 						{
 							if(
 								Regex.IsMatch(K.Text, Name+@"\s*=\s*"+Value+@"[^\s]*(\s[^>]*>|>)", RegexOptions.IgnoreCase)
@@ -204,7 +204,7 @@ namespace HTMLParsing
 					for(int i=0;i<html.Count;i++)
 					{
 						HTMLKnot K=html[i];
-						if(K.Type==HKType.Tag)
+						if(K.Type==KnotType.Tag)
 						{
 							if(
 								Regex.IsMatch(K.Text, Name+@"\s*=\s*[^\s]*"+Value+@"[^\s]*(\s[^>]*>|>)", RegexOptions.IgnoreCase)
@@ -221,7 +221,7 @@ namespace HTMLParsing
 					for(int i=0;i<html.Count;i++)
 					{
 						HTMLKnot K=html[i];
-						if(K.Type==HKType.Tag)
+						if(K.Type==KnotType.Tag)
 						{
 							if(
 								Regex.IsMatch(K.Text, Name+@"\s*=\s*[^\s]*"+Value+@"(\s[^>]*>|>)", RegexOptions.IgnoreCase)
@@ -255,7 +255,7 @@ namespace HTMLParsing
 			for(int i=0;i<html.Count;i++)
 			{
 				HTMLKnot K=html[i];
-				if(K.Type==HKType.Tag)
+				if(K.Type==KnotType.Tag)
 				{
 					if(
 						Regex.IsMatch(K.Text, @"class\s*=\s*"+Value+@"(\s[^>]*>|>)", RegexOptions.IgnoreCase)
