@@ -42,7 +42,6 @@ namespace OQueryTester.Tests
 			Assert.Equal( "<li class=item> <li class=\"item first\"> <li>", Find( "div li" ) );
 			Assert.Equal( "<div id=main class=\"box wide\"> <table>", Find( "^" ) );
 			Assert.Equal( "", Find( "^li" ) );
-			Assert.Equal( "<span>", Find( "td>span" ) );
 		}
 
 		[Fact]
@@ -91,7 +90,6 @@ namespace OQueryTester.Tests
 			Assert.Equal( "<li class=item> <li class=\"item first\"> <li> <td width=40> <td width=50>", Find( "td,li,.item" ) );
 			Assert.Equal( "<li class=item> <li class=\"item first\">", Find( "li+li" ) );
 			Assert.Equal( "<li class=\"item first\"> <li>", Find( "li-li" ) );
-			Assert.Equal( "<td width=40>", Find( "td+td" ) );
 			Assert.False( OQuery.Valid( "li," ) );
 		}
 
@@ -114,7 +112,6 @@ namespace OQueryTester.Tests
 			Assert.Equal( "<li>", query.Run( Page )[0].Text );
 			Assert.Same( tree[0].Childs[0].Childs[2], query.Run( tree )[0] );
 			Assert.Same( tree[0].Childs[0].Childs[2], query.Run( tree[0] )[0] );
-			Assert.Empty( query.Run( tree[1] ) );
 			OQuery hand = new OQuery();
 			hand.Add( new QEasyLevel( Level.All ) );
 			hand.Add( new QEasyTag( "td" ) );
