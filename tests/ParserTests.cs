@@ -28,7 +28,7 @@ namespace OQueryTester.Tests
 		[Fact]
 		public void TrTdLiAndOptionCloseWhenTheNextOneOpensWithinTheirOwnParent()
 		{
-			string html = "<table><tr><td>a<td><table><tr><td>x<td>y</table><tr><td>c</table><ul><li>1<ul><li>2</ul><li>3</ul><select><option>x<option>y</select>";
+			string html = "<table><tr><td>a<td><table><tr><td>x<td>y</table><tr><td>c</table><ul><li>1<ul><li>2</ul><li>3</ul><select><option>x<option>y</select><ol><li>1<ol><li>2</ol><li>3</ol>";
 			HTMLTree tree = HTMLTree.Parse( html );
 			Assert.Equal( html, tree.ToString() );
 			HTMLKnot table = tree[0];
@@ -38,6 +38,8 @@ namespace OQueryTester.Tests
 			Assert.Equal( 2, tree[1].Childs.Count );
 			Assert.Equal( "UL", tree[1].Childs[0].Childs[1].TagName ); // LI 1 keeps its inner list
 			Assert.Equal( 2, tree[2].Childs.Count );
+			Assert.Equal( 4, tree.Count ); // LI 2 stays in the inner OL, LI 3 in the outer one
+			Assert.Equal( 2, tree[3].Childs.Count );
 		}
 
 		[Fact]
@@ -70,6 +72,7 @@ namespace OQueryTester.Tests
 			Assert.Equal( "title", td.GetByValue( "A B" ).Name );
 			Assert.Null( td.GetByName( "id" ) );
 			Assert.Equal( new[] { "checked=checked", "name=q" }, Names( new Attributes( HTMLTree.Parse( "<input checked name=q/>" )[0] ) ) );
+			Assert.Equal( new[] { "href=/x/y.html", "alt=a" }, Names( new Attributes( HTMLTree.Parse( "<a href=/x/y.html alt=a>" )[0] ) ) );
 			Assert.Empty( new Attributes( HTMLTree.Parse( "text" )[0] ) );
 		}
 

@@ -13,7 +13,7 @@ namespace HTMLParsing
 
 			if( knot.Type != KnotType.Tag ) return;
 
-			MatchCollection matches = Regex.Matches(knot.Text.Substring(knot.TagName.Length + 1), @"(([a-z_]+[a-z0-9_\-]*[a-z_0-9]+|[a-z_]+[a-z_0-9]*)\s*=\s*([^>""\s\/']+))[>""\s\/]|(([a-z_]+[a-z0-9_\-]*[a-z_0-9]+|[a-z_]+[a-z_0-9]*)\s*=\s*""([^""]*)"")|(([a-z_]+[a-z0-9_\-]*[a-z_0-9]+|[a-z_]+[a-z_0-9]*)\s*=\s*'([^']*)')|(((([a-z_]+[a-z0-9_\-]*[a-z_0-9]+|[a-z_]+[a-z_0-9]*))))", RegexOptions.IgnoreCase);
+			MatchCollection matches = Regex.Matches(knot.Text.Substring(knot.TagName.Length + 1), @"(([a-z_]+[a-z0-9_\-]*[a-z_0-9]+|[a-z_]+[a-z_0-9]*)\s*=\s*([^>""\s']*[^>""\s\/']))[>""\s\/]|(([a-z_]+[a-z0-9_\-]*[a-z_0-9]+|[a-z_]+[a-z_0-9]*)\s*=\s*""([^""]*)"")|(([a-z_]+[a-z0-9_\-]*[a-z_0-9]+|[a-z_]+[a-z_0-9]*)\s*=\s*'([^']*)')|(((([a-z_]+[a-z0-9_\-]*[a-z_0-9]+|[a-z_]+[a-z_0-9]*))))", RegexOptions.IgnoreCase);
 			for(int m=0;m<matches.Count;m++)
 			{
 				HTMLAttr A = new HTMLAttr();

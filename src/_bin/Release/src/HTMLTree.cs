@@ -260,10 +260,10 @@ namespace HTMLParsing
 								break;
 							case "LI":
 								//для тега li нужно осторожно отслеживать выход
-								//за рамки родительского ul, и найти тег
+								//за рамки родительского ul или ol, и найти тег
 								for( int i = stack.Count - 1 ; i >= 0 ; i-- )
 								{
-									if( stack[i] == "UL" )
+									if( stack[i] == "UL" || stack[i] == "OL" )
 									{
 										break;
 									}
