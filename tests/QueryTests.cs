@@ -31,6 +31,10 @@ namespace OQueryTester.Tests
 			Assert.Equal( "<a href=\"http://x.org/a.html\">", Find( "[href*=x.org]" ) );
 			Assert.Equal( "<a href=\"http://x.org/a.html\">", Find( "[href$=html]" ) );
 			Assert.Equal( "", Find( "[href^=html]" ) + Find( "[href$=http]" ) + Find( "[width=4]" ) + Find( ".ite" ) );
+			// a value is matched as it is written and within its own attribute, a name only as a whole
+			string tags = "<input name=\"items[]\" title=b><a href=\"/\" title=\"Home\" bgcolor=red classid=main subclass=item>";
+			Assert.Single( OQuery.Run( tags, "[name=\"items[]\"]" ) );
+			Assert.Empty( OQuery.Run( tags, "[title*=a|b],[href*=Home],[color=red],#main,.item" ) );
 		}
 
 		[Fact]

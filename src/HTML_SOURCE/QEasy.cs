@@ -138,11 +138,11 @@ namespace HTMLParsing
 				if(K.Type==KnotType.Tag)
 				{
 					if(
-						Regex.IsMatch(K.Text, @"id\s*=\s*"+Value+@"(\s[^>]*>|>)", RegexOptions.IgnoreCase)
+						Regex.IsMatch(K.Text, @"\sid\s*=\s*"+Value+@"(\s[^>]*>|>)", RegexOptions.IgnoreCase)
 							||
-						Regex.IsMatch(K.Text, @"id\s*=\s*"""+Value+@"""[^>]*>", RegexOptions.IgnoreCase)
+						Regex.IsMatch(K.Text, @"\sid\s*=\s*"""+Value+@"""[^>]*>", RegexOptions.IgnoreCase)
 							||
-						Regex.IsMatch(K.Text, @"id\s*=\s*'"+Value+@"'[^>]*>", RegexOptions.IgnoreCase)
+						Regex.IsMatch(K.Text, @"\sid\s*=\s*'"+Value+@"'[^>]*>", RegexOptions.IgnoreCase)
 						)
 						Ret.Add(K);
 				}
@@ -154,6 +154,8 @@ namespace HTMLParsing
 		{
 			HTMLTree Ret=new HTMLTree();
 
+			Name = @"\s"+Name;
+			Value = Value.Replace("\\", "\\\\").Replace("[", "\\[").Replace("{", "\\{").Replace("|", "\\|");
 			Value = Value.Replace("(", "\\(").Replace(")", "\\)");
 			Value = Value.Replace("?", "\\?");
 			Value = Value.Replace("*", "\\*");
@@ -192,9 +194,9 @@ namespace HTMLParsing
 							if(
 								Regex.IsMatch(K.Text, Name+@"\s*=\s*"+Value+@"[^\s]*(\s[^>]*>|>)", RegexOptions.IgnoreCase)
 									||
-								Regex.IsMatch(K.Text, Name+@"\s*=\s*"""+Value+@".*""[^>]*>", RegexOptions.IgnoreCase)
+								Regex.IsMatch(K.Text, Name+@"\s*=\s*"""+Value+@"[^""]*""[^>]*>", RegexOptions.IgnoreCase)
 									||
-								Regex.IsMatch(K.Text, Name+@"\s*=\s*'"+Value+@".*'[^>]*>", RegexOptions.IgnoreCase)
+								Regex.IsMatch(K.Text, Name+@"\s*=\s*'"+Value+@"[^']*'[^>]*>", RegexOptions.IgnoreCase)
 								)
 								Ret.Add(K);
 						}
@@ -209,9 +211,9 @@ namespace HTMLParsing
 							if(
 								Regex.IsMatch(K.Text, Name+@"\s*=\s*[^\s]*"+Value+@"[^\s]*(\s[^>]*>|>)", RegexOptions.IgnoreCase)
 									||
-								Regex.IsMatch(K.Text, Name+@"\s*=\s*"".*"+Value+@".*""[^>]*>", RegexOptions.IgnoreCase)
+								Regex.IsMatch(K.Text, Name+@"\s*=\s*""[^""]*"+Value+@"[^""]*""[^>]*>", RegexOptions.IgnoreCase)
 									||
-								Regex.IsMatch(K.Text, Name+@"\s*=\s*'.*"+Value+@".*'[^>]*>", RegexOptions.IgnoreCase)
+								Regex.IsMatch(K.Text, Name+@"\s*=\s*'[^']*"+Value+@"[^']*'[^>]*>", RegexOptions.IgnoreCase)
 								)
 								Ret.Add(K);
 						}
@@ -226,9 +228,9 @@ namespace HTMLParsing
 							if(
 								Regex.IsMatch(K.Text, Name+@"\s*=\s*[^\s]*"+Value+@"(\s[^>]*>|>)", RegexOptions.IgnoreCase)
 									||
-								Regex.IsMatch(K.Text, Name+@"\s*=\s*"".*"+Value+@"""[^>]*>", RegexOptions.IgnoreCase)
+								Regex.IsMatch(K.Text, Name+@"\s*=\s*""[^""]*"+Value+@"""[^>]*>", RegexOptions.IgnoreCase)
 									||
-								Regex.IsMatch(K.Text, Name+@"\s*=\s*'.*"+Value+@"'[^>]*>", RegexOptions.IgnoreCase)
+								Regex.IsMatch(K.Text, Name+@"\s*=\s*'[^']*"+Value+@"'[^>]*>", RegexOptions.IgnoreCase)
 								)
 								Ret.Add(K);
 						}
@@ -258,11 +260,11 @@ namespace HTMLParsing
 				if(K.Type==KnotType.Tag)
 				{
 					if(
-						Regex.IsMatch(K.Text, @"class\s*=\s*"+Value+@"(\s[^>]*>|>)", RegexOptions.IgnoreCase)
+						Regex.IsMatch(K.Text, @"\sclass\s*=\s*"+Value+@"(\s[^>]*>|>)", RegexOptions.IgnoreCase)
 							||
-						Regex.IsMatch(K.Text, @"class\s*=\s*""([^""]*[ ,]|)"+Value+@"([ ,][^""]*|)""[^>]*>", RegexOptions.IgnoreCase)
+						Regex.IsMatch(K.Text, @"\sclass\s*=\s*""([^""]*[ ,]|)"+Value+@"([ ,][^""]*|)""[^>]*>", RegexOptions.IgnoreCase)
 							||
-						Regex.IsMatch(K.Text, @"class\s*=\s*'([^']*[ ,]|)"+Value+@"([ ,][^']*|)'[^>]*>", RegexOptions.IgnoreCase)
+						Regex.IsMatch(K.Text, @"\sclass\s*=\s*'([^']*[ ,]|)"+Value+@"([ ,][^']*|)'[^>]*>", RegexOptions.IgnoreCase)
 						)
 						Ret.Add(K);
 				}
