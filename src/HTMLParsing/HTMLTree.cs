@@ -189,7 +189,7 @@ namespace HTMLParsing
 				//преобразуем выделенный фрагмент, чтобы он превратился в экземпляр класса HTMLKnot
 				string tag = m.Value;
 				int index = m.Index;
-				string сURTag = m.Groups[1].Value.ToUpper();
+				string curTag = m.Groups[1].Value.ToUpper();
 				if( index > 0 )
 				{
 					tree.Add( KnotType.Text, s.Substring( 0, index ).Replace( '\x01', '<' ), "", bridge.number++, parent ); //добавляем текст, если он есть
@@ -204,7 +204,7 @@ namespace HTMLParsing
 					StringCollection stack = bridge.stack;
 					if( stack.Count > 0 )
 					{
-						switch( сURTag )
+						switch( curTag )
 						{
 							case "TR":
 								//для тега tr нужно осторожно отслеживать выход
@@ -215,11 +215,11 @@ namespace HTMLParsing
 									{
 										break;
 									}
-									if( stack[i] == сURTag )
+									if( stack[i] == curTag )
 									{
 										//выставляем переменные, чтобы информацию о закрытии
 										//получил родитель
-										bridge.closeTag = сURTag;
+										bridge.closeTag = curTag;
 										bridge.closeTagText = "";
 										bridge.closeTagIsSet = false;
 										//очищаем стек до найденного тега
@@ -243,11 +243,11 @@ namespace HTMLParsing
 									{
 										break;
 									}
-									if( stack[i] == сURTag )
+									if( stack[i] == curTag )
 									{
 										//выставляем переменные, чтобы информацию о закрытии
 										//получил родитель
-										bridge.closeTag = сURTag;
+										bridge.closeTag = curTag;
 										bridge.closeTagText = "";
 										bridge.closeTagIsSet = false;
 										//очищаем стек до найденного тега
@@ -267,11 +267,11 @@ namespace HTMLParsing
 									{
 										break;
 									}
-									if( stack[i] == сURTag )
+									if( stack[i] == curTag )
 									{
 										//выставляем переменные, чтобы информацию о закрытии
 										//получил родитель
-										bridge.closeTag = сURTag;
+										bridge.closeTag = curTag;
 										bridge.closeTagText = "";
 										bridge.closeTagIsSet = false;
 										//очищаем стек до найденного тега
@@ -291,11 +291,11 @@ namespace HTMLParsing
 									{
 										break;
 									}
-									if( stack[i] == сURTag )
+									if( stack[i] == curTag )
 									{
 										//выставляем переменные, чтобы информацию о закрытии
 										//получил родитель
-										bridge.closeTag = сURTag;
+										bridge.closeTag = curTag;
 										bridge.closeTagText = "";
 										bridge.closeTagIsSet = false;
 										//очищаем стек до найденного тега
@@ -309,21 +309,21 @@ namespace HTMLParsing
 						}
 					}
 					//парсим тег и добавляем в дерево тегов
-					HTMLKnot knot = new HTMLKnot( KnotType.Tag, tag, сURTag, bridge.number++, parent );
+					HTMLKnot knot = new HTMLKnot( KnotType.Tag, tag, curTag, bridge.number++, parent );
 					tree.Add( knot );
 					int mLen = m.Length;
-					//remove the tag from the string
+					//удаляем тег из строки
 					s = s.Remove( 0, index + mLen );
 					//проверяем закрыт ли тег в самом себе или его не нужно закрывать
-					if( tag[mLen - 2] != '/' && !bridge.NoEndTagsList.Contains( сURTag ) )
+					if( tag[mLen - 2] != '/' && !bridge.NoEndTagsList.Contains( curTag ) )
 					{
 						//если не закрыт, добавляем тег в StringCollection
 						//об успешном открытии тега
-						stack.Add( сURTag );
+						stack.Add( curTag );
 						s = MakeTree( s, knot.Childs, bridge, knot );
 						//проверяем не сигнализирует ли передача из низшего уровня о том
 						//что закрылся прошлый открытый тег
-						if( bridge.closeTag == сURTag )
+						if( bridge.closeTag == curTag )
 						{
 							knot.closed = bridge.closeTagIsSet;
 							knot.CloseTagText = bridge.closeTagText;
@@ -346,10 +346,10 @@ namespace HTMLParsing
 						//проверяем, а не открывали ли мы этот тег раньше
 						for( int i = stack.Count - 1 ; i >= 0 ; i-- )
 						{
-							if( stack[i] == сURTag )
+							if( stack[i] == curTag )
 							{
 								//выставляем переменные, чтобы информацию о закрытии получил родитель
-								bridge.closeTag = сURTag;
+								bridge.closeTag = curTag;
 								bridge.closeTagText = tag;
 								bridge.closeTagIsSet = true;
 								//очищаем стек до найденного тега
