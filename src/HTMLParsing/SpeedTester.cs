@@ -2,7 +2,7 @@ using System;
 namespace HTMLParsing
 {
 	/// <summary>
-	/// Класс для замера скороcти выполнения определённого метода
+	/// Класс для замера скорости выполнения определённого метода
 	/// </summary>
 	public class SpeedTester
 	{
@@ -27,7 +27,7 @@ namespace HTMLParsing
 			{
 				TestOperation();
 			}
-			return (DateTime.Now.Ticks - time) / ((double)iteration * 10000);
+			return (DateTime.Now.Ticks - time) / ((double)iteration * TimeSpan.TicksPerMillisecond);
 		}
 	}
 }
