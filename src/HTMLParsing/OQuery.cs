@@ -154,7 +154,7 @@ namespace HTMLParsing
         /// </summary>
         /// <param name="Expression">מחרוזת</param>
         /// <param name="List">רשימה להוספה</param>
-        private static bool ParsePrivate2(string Expression, ref ArrayList List)
+        private static bool ParsePrivate(string Expression, ref ArrayList List)
         {
             Expression = Expression.Trim(); // הטקסט
             ArrayList TempList = new ArrayList(); // רשימת פקודות
@@ -180,154 +180,6 @@ namespace HTMLParsing
             {
                 string OExpression = Expression;
                 for (int k = 0; k < Delimiters.Count; k++)
-                {
-                    string delimiter = Delimiters[k];
-                    string p = Regex.Match(Expression, delimiter, RegexOptions.IgnoreCase).Value; // מוצאים את התחביר המתאים לביטוי ברקסגולרי
-                    if (p != "")
-                    {
-                        Expression = Expression.Remove(0, p.Length);
-                        switch (delimiter)
-                        {
-                            case @"^\s*&\s*": // &
-                                break;
-                            case @"^(?:\s*\*\s*|\s*>\s*|\s*\^\s*|\s+)": // level
-                                TempList.Add(QEasyLevel.Parse(p));
-                                break;
-                            case @"^[a-z_]+[a-z0-9]*": // tag
-                                TempList.Add(QEasyTag.Parse(p));
-                                break;
-                            case @"^\.([a-z_0-9]+)": // class
-                                TempList.Add(QEasyClass.Parse(p));
-                                break;
-                            case @"^#([a-z_0-9]+)": // id
-                                TempList.Add(QEasyId.Parse(p));
-                                break;
-                            case @"^\[\s*([a-z_]+[a-z0-9_\-]*[a-z0-9_]|[a-z_]+[a-z0-9_]*)\s*([\^\$\*]?=)\s*((?:[^ \]""']+|""[^""]*""|'[^']*'))\s*\]": // param
-                                TempList.Add(QEasyParam.Parse(p));
-                                break;
-                            case @"^(:\s*parent|:\s*first|:\s*last)": // suffix
-                                TempList.Add(QEasySuffix.Parse(p));
-                                break;
-                            case @"^:\s*(?:eq|equal|equals|range|ranges)\s*\(\s*([\-\+]?[0-9]+)(?:\s*[\,\:\;\s]\s*([\-\+]?[0-9]+))?\s*\)": // eq
-                                TempList.Add(QEasyEqual.Parse(p));
-                                break;
-                            case @"^:\s*(?:gt|great|greater|greatert|greaterthen)\s*\(\s*([\-\+]?[0-9]+)\s*\)": // gt
-                                TempList.Add(QEasyGreater.Parse(p));
-                                break;
-                            case @"^:\s*(?:lt|low|lower|lowert|lowerthen)\s*\(\s*([\-\+]?[0-9]+)\s*\)": // lt
-                                TempList.Add(QEasyLower.Parse(p));
-                                break;
-                            case @"^:\s*has\s*\(": // has
-                                ArrayList AHas = new ArrayList();
-                                int lenHas = ParseFunction(Expression, ref AHas); // גודל המחרוזת
-                                if (lenHas > 0)
-                                {
-                                    OQuery OHas = new OQuery(); // OQuery of Has
-                                    OHas.LoadFrom(AHas); // שליחת הפקודות
-                                    InsertDefaultLevel(OHas, Level.All);
-                                    TempList.Add(new QEasyHas(OHas)); // יוצרים המסנן ומוסיפים אותו לטור
-                                    Expression = Expression.Remove(0, lenHas); // הסרת המחרוזת
-                                }
-                                else
-                                    return false; // מחזירים שקר
-                                break;
-                            case @"^:\s*not\s*\(": // not
-                                ArrayList ANot = new ArrayList();
-                                int lenNot = ParseFunction(Expression, ref ANot); // גודל המחרוזת
-                                if (lenNot > 0)
-                                {
-                                    OQuery ONot = new OQuery(); // OQuery of Not
-                                    ONot.LoadFrom(ANot); // שליחת הפקודות
-                                    TempList.Add(new QEasyNot(ONot)); // יוצרים המסנן ומוסיפים אותו לטור
-                                    Expression = Expression.Remove(0, lenNot); // הסרת המחרוזת
-                                }
-                                else
-                                    return false; // מחזירים שקר
-                                break;
-                            case @"^\(": // ()
-                                ArrayList ABracket = new ArrayList();
-                                int lenBracket = ParseFunction(Expression, ref ABracket); // גודל המחרוזת
-                                if (lenBracket > 0)
-                                {
-                                    OQuery OBracket = new OQuery(); // OQuery of ()
-                                    OBracket.LoadFrom(ABracket); // שליחת הפקודות
-                                    TempList.Add(new QEasyBracket(OBracket)); // יוצרים המסנן ומוסיפים אותו לטור
-                                    Expression = Expression.Remove(0, lenBracket); // הסרת המחרוזת
-                                }
-                                else
-                                    return false; // מחזירים שקר
-                                break;
-                            case @"^\s*\,\s*": // group
-                                ArrayList ANext = new ArrayList();
-                                if (ParsePrivate2(Expression, ref ANext))
-                                {
-                                    if (TempList.Count < 1 || ANext.Count < 1) return false; // פקודות חסרות
-                                    OQuery OTempList = new OQuery(); // OQuery of TempList
-                                    OTempList.LoadFrom(TempList); // שליחת הפקודות הראשונות
-                                    OQuery OGroup = new OQuery(); // OQuery of Group
-                                    OGroup.LoadFrom(ANext); // שליחת הפקודות השניות
-                                    QEasyGroup groupT = new QEasyGroup(OTempList, OGroup); // יוצרים המסנן
-                                    List.Clear();
-                                    List.Add(groupT);
-                                    return true; // מחזירים אמת
-                                }
-                                return false; // מחזירים שקר
-                            case @"^\s*\+\s*": // next
-                                ArrayList ANext2 = new ArrayList();
-                                if (ParsePrivate2(Expression, ref ANext2))
-                                {
-                                    if (TempList.Count < 1 || ANext2.Count < 1) return false; // פקודות חסרות
-                                    OQuery OTempList2 = new OQuery(); // OQuery of TempList
-                                    OTempList2.LoadFrom(TempList); // שליחת הפקודות הראשונות
-                                    OQuery ONext = new OQuery(); // OQuery of Next
-                                    ONext.LoadFrom(ANext2); // שליחת הפקודות השניות
-                                    QEasyNext nextT = new QEasyNext(OTempList2, ONext); // יוצרים המסנן
-                                    List.Clear();
-                                    List.Add(nextT);
-                                    return true; // מחזירים אמת
-                                }
-                                return false; // מחזירים שקר
-                            case @"^\s*\-\s*": // prev
-                                ArrayList APrev = new ArrayList();
-                                if (ParsePrivate2(Expression, ref APrev))
-                                {
-                                    if (TempList.Count < 1 || APrev.Count < 1) return false; // פקודות חסרות
-                                    OQuery OTempList3 = new OQuery(); // OQuery of TempList
-                                    OTempList3.LoadFrom(TempList); // שליחת הפקודות הראשונות
-                                    OQuery OPrev = new OQuery(); // OQuery of Prev
-                                    OPrev.LoadFrom(APrev); // שליחת הפקודות השניות
-                                    QEasyPrev prevT = new QEasyPrev(OTempList3, OPrev); // יוצרים המסנן
-                                    List.Clear();
-                                    List.Add(prevT);
-                                    return true; // מחזירים אמת
-                                }
-                                return false; // מחזירים שקר
-                            default:
-                                break;
-                        }
-                    }
-                }
-                if (OExpression == Expression) return false; // אם הטקסט לא השתנה אז יש סינטקס שגוי בביטוי הנתון
-            }
-
-            List = TempList; // העברת הנתונים
-            return true; // הצלחה
-        }
-        /// <summary>
-        /// מתודה הממירה מטקסט לפקודות
-        /// </summary>
-        /// <param name="Expression">מחרוזת</param>
-        /// <param name="List">רשימה להוספה</param>
-        private static bool ParsePrivate(string Expression, ref ArrayList List)
-        {
-            Expression = Expression.Trim(); // הטקסט
-            ArrayList TempList = new ArrayList(); // רשימת פקודות
-            string[] Delimiters = { @"^(?:\s*\*\s*|\s*>\s*|\s*\^\s*|\s+)", @"^[a-z_]+[a-z0-9]*", @"^\.([a-z_0-9]+)", @"^#([a-z_0-9]+)", @"^\[\s*([a-z_]+[a-z0-9_\-]*[a-z0-9_]|[a-z_]+[a-z0-9_]*)\s*([\^\$\*]?=)\s*((?:[^ \]""']+|""[^""]*""|'[^']*'))\s*\]", @"^(:\s*parent|:\s*first|:\s*last)", @"^:\s*(?:eq|equal|equals|range|ranges)\s*\(\s*([\-\+]?[0-9]+)(?:\s*[\,\:\;\s]\s*([\-\+]?[0-9]+))?\s*\)", @"^:\s*(?:gt|great|greater|greatert|greaterthen)\s*\(\s*([\-\+]?[0-9]+)\s*\)", @"^:\s*(?:lt|low|lower|lowert|lowerthen)\s*\(\s*([\-\+]?[0-9]+)\s*\)", @"^:\s*has\s*\(", @"^:\s*not\s*\(", @"^\(", @"^\s*\,\s*", @"^\s*\+\s*", @"^\s*\-\s*" };
-
-            while (Expression != "")
-            {
-                string OExpression = Expression;
-                for (int k = 0; k < Delimiters.Length; k++)
                 {
                     string delimiter = Delimiters[k];
                     string p = Regex.Match(Expression, delimiter, RegexOptions.IgnoreCase).Value; // מוצאים את התחביר המתאים לביטוי ברקסגולרי
@@ -474,7 +326,7 @@ namespace HTMLParsing
                 if (lenEx > 0)
                 {
                     total += Expression.Substring(0, lenEx); // הוספת המחרוזת
-                    if (ParsePrivate2(total, ref List))
+                    if (ParsePrivate(total, ref List))
                     {
                         len = total.Length + 1; // הצלחה
                         break;
@@ -497,7 +349,7 @@ namespace HTMLParsing
         public static bool Valid(string query)
         {
             ArrayList TempList = new ArrayList();
-            return ParsePrivate2(query, ref TempList);
+            return ParsePrivate(query, ref TempList);
         }
         /// <summary>
         /// מתודה הממירה מחרוזת למחלקת פקודות
@@ -507,7 +359,7 @@ namespace HTMLParsing
         {
             OQuery oq = new OQuery(); // יוצרים מחלקת פקודות
             ArrayList TempList = new ArrayList(); // יוצרים מערך פקודות
-            ParsePrivate2(query, ref TempList); // מהמרים מתחביר למחלקות
+            ParsePrivate(query, ref TempList); // מהמרים מתחביר למחלקות
             oq.LoadFrom(TempList); // מעבירים אותו למחלקת הפקודות
             InsertDefaultLevel(oq, Level.All);
             return oq;
@@ -519,7 +371,7 @@ namespace HTMLParsing
         /// <param name="query">מחרוזת</param>
         public void LoadFrom(string query)
         {
-            ParsePrivate2(query, ref List);
+            ParsePrivate(query, ref List);
         }
         /// <summary>
         /// מתודה המוסיפה ערכים למחלקת הפקודות
