@@ -258,14 +258,14 @@ namespace HTMLParsing
                                     return false; // מחזירים שקר
                                 break;
                             case @"^\s*\,\s*": // group
-                                ArrayList ANext = new ArrayList();
-                                if (ParsePrivate(Expression, ref ANext))
+                                ArrayList AGroup = new ArrayList();
+                                if (ParsePrivate(Expression, ref AGroup))
                                 {
-                                    if (TempList.Count < 1 || ANext.Count < 1) return false; // פקודות חסרות
+                                    if (TempList.Count < 1 || AGroup.Count < 1) return false; // פקודות חסרות
                                     OQuery OTempList = new OQuery(); // OQuery of TempList
                                     OTempList.LoadFrom(TempList); // שליחת הפקודות הראשונות
                                     OQuery OGroup = new OQuery(); // OQuery of Group
-                                    OGroup.LoadFrom(ANext); // שליחת הפקודות השניות
+                                    OGroup.LoadFrom(AGroup); // שליחת הפקודות השניות
                                     QEasyGroup groupT = new QEasyGroup(OTempList, OGroup); // יוצרים המסנן
                                     List.Clear();
                                     List.Add(groupT);
@@ -273,14 +273,14 @@ namespace HTMLParsing
                                 }
                                 return false; // מחזירים שקר
                             case @"^\s*\+\s*": // next
-                                ArrayList ANext2 = new ArrayList();
-                                if (ParsePrivate(Expression, ref ANext2))
+                                ArrayList ANext = new ArrayList();
+                                if (ParsePrivate(Expression, ref ANext))
                                 {
-                                    if (TempList.Count < 1 || ANext2.Count < 1) return false; // פקודות חסרות
+                                    if (TempList.Count < 1 || ANext.Count < 1) return false; // פקודות חסרות
                                     OQuery OTempList2 = new OQuery(); // OQuery of TempList
                                     OTempList2.LoadFrom(TempList); // שליחת הפקודות הראשונות
                                     OQuery ONext = new OQuery(); // OQuery of Next
-                                    ONext.LoadFrom(ANext2); // שליחת הפקודות השניות
+                                    ONext.LoadFrom(ANext); // שליחת הפקודות השניות
                                     QEasyNext nextT = new QEasyNext(OTempList2, ONext); // יוצרים המסנן
                                     List.Clear();
                                     List.Add(nextT);
