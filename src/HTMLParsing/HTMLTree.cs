@@ -154,21 +154,21 @@ namespace HTMLParsing
 		/// <param name="html">Список элементов дерева</param>
 		private static void NextPrev( HTMLTree html )
 		{
-			HTMLTree oQuery = QEasy.TagsRoot( html );
-			if( oQuery.Count == 0 )
+			HTMLTree tags = QEasy.TagsRoot( html );
+			if( tags.Count == 0 )
 			{
 				return;
 			}
-			if( oQuery.Count > 1 )
+			if( tags.Count > 1 )
 			{
-				for( int k = 0 ; k < oQuery.Count - 1 ; k++ )
+				for( int k = 0 ; k < tags.Count - 1 ; k++ )
 				{
-					oQuery[k].Next = oQuery[k + 1];
-					oQuery[k + 1].Prev = oQuery[k];
-					NextPrev( oQuery[k].Childs );
+					tags[k].Next = tags[k + 1];
+					tags[k + 1].Prev = tags[k];
+					NextPrev( tags[k].Childs );
 				}
 			}
-			NextPrev( oQuery[oQuery.Count - 1].Childs );
+			NextPrev( tags[tags.Count - 1].Childs );
 		}
 		/// <summary>
 		/// Парсинг части HTML
@@ -383,14 +383,14 @@ namespace HTMLParsing
 			string[] splitted = Regex.Split( html, @"(<script(?: [^>]*>|>))", RegexOptions.IgnoreCase );
 			for( int i = 2 ; i < splitted.Length ; i += 2 )
 			{
-				string[] s2 = Regex.Split( splitted[i], @"(<\/script(?: [^>]*>|>))", RegexOptions.IgnoreCase );
-				if( s2.Length > 1 )
+				string[] pieces = Regex.Split( splitted[i], @"(<\/script(?: [^>]*>|>))", RegexOptions.IgnoreCase );
+				if( pieces.Length > 1 )
 				{
-					string s3 = "";
-					for( int j = 0 ; j < s2.Length - 2 ; j++ )
-						s3 += s2[j];
-					s3 = s3.Replace( '<', '\x01' );
-					splitted[i] = s3 + s2[s2.Length - 2] + s2[s2.Length - 1];
+					string script = "";
+					for( int j = 0 ; j < pieces.Length - 2 ; j++ )
+						script += pieces[j];
+					script = script.Replace( '<', '\x01' );
+					splitted[i] = script + pieces[pieces.Length - 2] + pieces[pieces.Length - 1];
 				}
 			}
 			html = String.Concat( splitted );
@@ -408,14 +408,14 @@ namespace HTMLParsing
 			string[] splitted = Regex.Split( html, @"(<script(?: [^>]*>|>))", RegexOptions.IgnoreCase );
 			for( int i = 2 ; i < splitted.Length ; i += 2 )
 			{
-				string[] s2 = Regex.Split( splitted[i], @"(<\/script(?: [^>]*>|>))", RegexOptions.IgnoreCase );
-				if( s2.Length > 1 )
+				string[] pieces = Regex.Split( splitted[i], @"(<\/script(?: [^>]*>|>))", RegexOptions.IgnoreCase );
+				if( pieces.Length > 1 )
 				{
-					string s3 = "";
-					for( int j = 0 ; j < s2.Length - 2 ; j++ )
-						s3 += s2[j];
-					s3 = s3.Replace( '<', '\x01' );
-					splitted[i] = s3 + s2[s2.Length - 2] + s2[s2.Length - 1];
+					string script = "";
+					for( int j = 0 ; j < pieces.Length - 2 ; j++ )
+						script += pieces[j];
+					script = script.Replace( '<', '\x01' );
+					splitted[i] = script + pieces[pieces.Length - 2] + pieces[pieces.Length - 1];
 				}
 			}
 			html = String.Concat( splitted );
@@ -551,25 +551,25 @@ namespace HTMLParsing
 		/// <returns>Строка</returns>
 		public static string ToStringFormat( HTMLTree html, string separator )
 		{
-			ArrayList list = new ArrayList();
+			ArrayList parents = new ArrayList();
 			for( int i = 0 ; i < html.Count ; i++ )
 			{
-				list.Add( html[i].Parent );
+				parents.Add( html[i].Parent );
 				html[i].Parent = null;
 			}
-			Hashtable list2 = new Hashtable();
-			list2["A"] = true;
-			list2["B"] = true;
-			list2["I"] = true;
-			list2["FONT"] = true;
-			list2["SPAN"] = true;
-			list2["H1"] = true;
-			list2["H2"] = true;
-			list2["H3"] = true;
-			string s = ToStringFormat( html, 0, list2, separator );
+			Hashtable noEnterTagsList = new Hashtable();
+			noEnterTagsList["A"] = true;
+			noEnterTagsList["B"] = true;
+			noEnterTagsList["I"] = true;
+			noEnterTagsList["FONT"] = true;
+			noEnterTagsList["SPAN"] = true;
+			noEnterTagsList["H1"] = true;
+			noEnterTagsList["H2"] = true;
+			noEnterTagsList["H3"] = true;
+			string s = ToStringFormat( html, 0, noEnterTagsList, separator );
 			for( int i = 0 ; i < html.Count ; i++ )
 			{
-				html[i].Parent = (HTMLKnot)list[i];
+				html[i].Parent = (HTMLKnot)parents[i];
 			}
 			return s;
 		}
