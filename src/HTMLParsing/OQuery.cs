@@ -359,7 +359,8 @@ namespace HTMLParsing
         {
             OQuery oq = new OQuery(); // יוצרים מחלקת פקודות
             ArrayList TempList = new ArrayList(); // יוצרים מערך פקודות
-            ParsePrivate(query, ref TempList); // מהמרים מתחביר למחלקות
+            if (!ParsePrivate(query, ref TempList)) // מהמרים מתחביר למחלקות
+                throw new FormatException(); // תחביר שגוי
             oq.LoadFrom(TempList); // מעבירים אותו למחלקת הפקודות
             InsertDefaultLevel(oq, Level.All);
             return oq;
@@ -369,9 +370,9 @@ namespace HTMLParsing
         /// מתודה המוסיפה ערכים למחלקת הפקודות
         /// </summary>
         /// <param name="query">מחרוזת</param>
-        public void LoadFrom(string query)
+        public bool LoadFrom(string query)
         {
-            ParsePrivate(query, ref List);
+            return ParsePrivate(query, ref List);
         }
         /// <summary>
         /// מתודה המוסיפה ערכים למחלקת הפקודות
